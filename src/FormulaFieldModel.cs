@@ -1,0 +1,34 @@
+namespace ElleRel.Helper
+{
+    /// <summary>
+    /// Each property whose name matches a report formula overrides that formula when it is
+    /// non-empty. SecurityUserLogin, ImageLogo and IsEncrypt are not used by GetFormulaField.
+    /// </summary>
+    public class FormulaFieldModel
+    {
+        public string GroupBy { get; set; }
+        public string MyGroup { get; set; }
+        public string MyGroupName { get; set; }
+        public string MyName { get; set; }
+        public string SeparatePage { get; set; }
+        public string MySort { get; set; }
+        public string Notes { get; set; }
+        public string UserName { get; set; }
+        public string Cond { get; set; }
+        public string Company { get; set; }
+        public int SecurityUserLogin { get; set; }
+        public string ImageLogo { get; set; }
+
+        // BirthDate Reports with Hijri
+        public string BirthMonth { get; set; }
+        public string StartDate { get; set; }
+        public string EndDate { get; set; }
+        public string MyMonth { get; set; }
+        public string MyYear { get; set; }
+        public string Month2 { get; set; }
+        public string Year2 { get; set; }
+        public string ConMonth { get; set; }
+        //- Encrypt
+        public string IsEncrypt { get; set; }
+    }
+}

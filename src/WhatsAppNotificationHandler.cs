@@ -1,0 +1,74 @@
+using Models.Base;
+using Newtonsoft.Json;
+using RestSharp;
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace ElleRel.Helper
+{
+    public class WhatsAppNotificationHandler
+    {
+        /// <summary>
+        /// An unknown setting value falls back to the default provider, the same as Default.
+        /// </summary>
+        public static async Task<string> SendWhatsAppMessage(int whatsAppSetting, string phonNumber, string whatsAppMessage, int clientCode)
+        {
+            switch ((WhatsAppNotificationSettings)whatsAppSetting)
+            {
+                case WhatsAppNotificationSettings.Default:
+                    return await SendWhatsAppMessageDefault(phonNumber, whatsAppMessage);
+                case WhatsAppNotificationSettings.Valreza:
+                    return await SendWhatsAppMessageValreza(phonNumber, whatsAppMessage, clientCode);
+                default:
+                    return await SendWhatsAppMessageDefault(phonNumber, whatsAppMessage);
+            }
+        }
+        public static async Task<string> SendWhatsAppMessageDefault(string phonNumber, string whatsAppMessage)
+        {
+            // The instance path segment and token are placeholders and must be configured before
+            // this provider can work.
+            var uri = "https://api.ultramsg.com/YOUR_INSTANCE_ID/messages/chat";
+            var client = new RestClient(uri);
+            var request = new RestRequest(uri, Method.POST);
+            request.AddHeader("content-type", "application/x-www-form-urlencoded");
+            request.AddParameter("token", "YOUR_ULTRAMSG_TOKEN");
+            request.AddParameter("to", phonNumber);
+            request.AddParameter("body", whatsAppMessage);
+            var ww = await client.ExecuteAsync(request);
+            return ww.Content;
+        }
+
+        public static async Task<string> SendWhatsAppMessageValreza(string phonNumber, string whatsAppMessage, int clientCode)
+        {
+            try
+            {
+                // This provider sends only for client code 46. Every other client gets an empty
+                // string and no request is made.
+                if (clientCode != 46)
+                {
+                    return string.Empty;
+                }
+                // The phone number and message go into the query string without URL encoding, so
+                // spaces, & or # in the message would split or cut off the parameters.
+                var url = $"https://whatsapp.sos-webapp.com/sms/api?action=send-sms&api_key=YOUR_API_KEY&to={phonNumber}&sms={whatsAppMessage}";
+                var _client = new HttpClient();
+                ServicePointManager.Expect100Continue = true;
+                // This sets the TLS protocol for the whole process, not only for this request.
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+
+                var res = await _client.GetAsync(url);
+                // The result is serialized content plus the status and reason, for example
+                // "{...}-{OK}-{OK}". Exceptions come back as their message instead of being
+                // thrown, so callers must read the string to know whether sending failed.
+                return $"{JsonConvert.SerializeObject(res.Content)}-{{{res.StatusCode.ToString()}}}-{{{res.ReasonPhrase}}}";
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+
+        }
+    }
+}
