@@ -2,6 +2,7 @@ using Models.Base;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -27,13 +28,13 @@ namespace ElleRel.Helper
         }
         public static async Task<string> SendWhatsAppMessageDefault(string phonNumber, string whatsAppMessage)
         {
-            // The instance path segment and token are placeholders and must be configured before
-            // this provider can work.
-            var uri = "https://api.ultramsg.com/YOUR_INSTANCE_ID/messages/chat";
+            // The chat endpoint address, with its instance path segment, and the token are read
+            // from appSettings.
+            var uri = ConfigurationManager.AppSettings["WhatsAppDefaultUrl"];
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.POST);
             request.AddHeader("content-type", "application/x-www-form-urlencoded");
-            request.AddParameter("token", "YOUR_ULTRAMSG_TOKEN");
+            request.AddParameter("token", ConfigurationManager.AppSettings["WhatsAppDefaultToken"]);
             request.AddParameter("to", phonNumber);
             request.AddParameter("body", whatsAppMessage);
             var ww = await client.ExecuteAsync(request);
@@ -50,9 +51,7 @@ namespace ElleRel.Helper
                 {
                     return string.Empty;
                 }
-                // The phone number and message go into the query string without URL encoding, so
-                // spaces, & or # in the message would split or cut off the parameters.
-                var url = $"https://whatsapp.sos-webapp.com/sms/api?action=send-sms&api_key=YOUR_API_KEY&to={phonNumber}&sms={whatsAppMessage}";
+                var url = $"{ConfigurationManager.AppSettings["WhatsAppValrezaUrl"]}?action=send-sms&api_key={ConfigurationManager.AppSettings["WhatsAppValrezaApiKey"]}&to={Uri.EscapeDataString(phonNumber)}&sms={Uri.EscapeDataString(whatsAppMessage)}";
                 var _client = new HttpClient();
                 ServicePointManager.Expect100Continue = true;
                 // This sets the TLS protocol for the whole process, not only for this request.

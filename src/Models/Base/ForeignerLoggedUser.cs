@@ -1,0 +1,9 @@
+namespace Models.Base
+{
+    /// <summary>
+    /// The foreigner user, kept in Session["ForeignerLoggedUser"]
+    /// </summary>
+    public class ForeignerLoggedUser
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models.Base
+{
+    public enum Languages
+    {
+        Arabic,
+        English,
+        French
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models.Common
+{
+    /// <summary>
+    /// The application version, kept in Session["AppVersion"]
+    /// </summary>
+    public class ConfigurationUpdateModel
+    {
+    }
+}

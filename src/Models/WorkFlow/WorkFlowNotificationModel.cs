@@ -1,0 +1,9 @@
+namespace Models.WorkFlow
+{
+    /// <summary>
+    /// The workflow notifications, kept in Session["WorkFlowNotifications"]
+    /// </summary>
+    public class WorkFlowNotificationModel
+    {
+    }
+}
