@@ -118,10 +118,10 @@ namespace ElleRel.Helper
                         int year = Convert.ToInt32(hijridate.Substring(0, 4));
                         int month = Convert.ToInt32(hijridate.Substring(index + 1, secondIndex - index - 1));
                         int day = Convert.ToInt32(hijridate.Substring(secondIndex + 1));
-                        CultureInfo arCult = new CultureInfo("ar-sa");
-                        // The parts are read as dates in the ar-sa culture's calendar and then
-                        // written in Gregorian as yyyy-MM-dd.
-                        return ConvertDateCalendar(new DateTime(year, month, day, arCult.Calendar), "G", "en-us", "yyyy-MM-dd", 0);
+                        HijriCalendar hijriCalendar = new HijriCalendar();
+                        // The parts are read as a date in the Hijri calendar that ConvertDateToHijri
+                        // writes, and then written in Gregorian as yyyy-MM-dd.
+                        return ConvertDateCalendar(new DateTime(year, month, day, hijriCalendar), "G", "en-us", "yyyy-MM-dd", 0);
                     }
                     catch (Exception)
                     {

@@ -52,16 +52,20 @@ namespace ElleRel.Helper
                     return string.Empty;
                 }
                 var url = $"{ConfigurationManager.AppSettings["WhatsAppValrezaUrl"]}?action=send-sms&api_key={ConfigurationManager.AppSettings["WhatsAppValrezaApiKey"]}&to={Uri.EscapeDataString(phonNumber)}&sms={Uri.EscapeDataString(whatsAppMessage)}";
-                var _client = new HttpClient();
-                ServicePointManager.Expect100Continue = true;
-                // This sets the TLS protocol for the whole process, not only for this request.
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                using (var _client = new HttpClient())
+                {
+                    ServicePointManager.Expect100Continue = true;
+                    // This sets the TLS protocol for the whole process, not only for this request.
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                var res = await _client.GetAsync(url);
-                // The result is serialized content plus the status and reason, for example
-                // "{...}-{OK}-{OK}". Exceptions come back as their message instead of being
-                // thrown, so callers must read the string to know whether sending failed.
-                return $"{JsonConvert.SerializeObject(res.Content)}-{{{res.StatusCode.ToString()}}}-{{{res.ReasonPhrase}}}";
+                    using (var res = await _client.GetAsync(url))
+                    {
+                        // The result is the provider's reply plus the status and reason, for example
+                        // "{...}-{OK}-{OK}". Exceptions come back as their message instead of being
+                        // thrown, so callers must read the string to know whether sending failed.
+                        return $"{await res.Content.ReadAsStringAsync()}-{{{res.StatusCode.ToString()}}}-{{{res.ReasonPhrase}}}";
+                    }
+                }
             }
             catch (Exception e)
             {

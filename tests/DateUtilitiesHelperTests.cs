@@ -12,8 +12,9 @@ namespace ElleRel.Helper.Tests
         [Fact]
         public void ConvertDateToGregorianJSReadsAHijriDate()
         {
-            Assert.Equal("2013-07-09", DateUtilitiesHelper.ConvertDateToGregorianJS("1434/09/01"));
-            Assert.Equal("2013-07-09", DateUtilitiesHelper.ConvertDateToGregorianJS("1434/9/01"));
+            // Read in HijriCalendar, as ConvertDateToHijri writes it; Um al-Qura would give 2013-07-09.
+            Assert.Equal("2013-07-08", DateUtilitiesHelper.ConvertDateToGregorianJS("1434/09/01"));
+            Assert.Equal("2013-07-08", DateUtilitiesHelper.ConvertDateToGregorianJS("1434/9/01"));
         }
 
         [Theory]
