@@ -1,5 +1,4 @@
 using Models.Base;
-using Newtonsoft.Json;
 using RestSharp;
 using System;
 using System.Configuration;
