@@ -36,8 +36,8 @@ namespace ElleRel.Helper
             request.AddParameter("token", ConfigurationManager.AppSettings["WhatsAppDefaultToken"]);
             request.AddParameter("to", phonNumber);
             request.AddParameter("body", whatsAppMessage);
-            var ww = await client.ExecuteAsync(request);
-            return ww.Content;
+            var response = await client.ExecuteAsync(request);
+            return response.Content;
         }
 
         public static async Task<string> SendWhatsAppMessageValreza(string phonNumber, string whatsAppMessage, int clientCode)
@@ -51,13 +51,13 @@ namespace ElleRel.Helper
                     return string.Empty;
                 }
                 var url = $"{ConfigurationManager.AppSettings["WhatsAppValrezaUrl"]}?action=send-sms&api_key={ConfigurationManager.AppSettings["WhatsAppValrezaApiKey"]}&to={Uri.EscapeDataString(phonNumber)}&sms={Uri.EscapeDataString(whatsAppMessage)}";
-                using (var _client = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     ServicePointManager.Expect100Continue = true;
                     // This sets the TLS protocol for the whole process, not only for this request.
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                    using (var res = await _client.GetAsync(url))
+                    using (var res = await client.GetAsync(url))
                     {
                         // The result is the provider's reply plus the status and reason, for example
                         // "{...}-{OK}-{OK}". Exceptions come back as their message instead of being
