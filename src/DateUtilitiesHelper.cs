@@ -34,26 +34,24 @@ namespace ElleRel.Helper
             }
             // Passing false ignores user overrides, so the output depends only on the culture's
             // defaults.
-            DateTimeFormatInfo hijriFormat = new CultureInfo(culture, false).DateTimeFormat;
+            DateTimeFormatInfo dateTimeFormat = new CultureInfo(culture, false).DateTimeFormat;
             switch (calendar)
             {
                 case "H":
-                    hijriFormat.Calendar = new HijriCalendar();
+                    dateTimeFormat.Calendar = new HijriCalendar();
                     break;
                 case "G":
-                    hijriFormat.Calendar = new GregorianCalendar();
+                    dateTimeFormat.Calendar = new GregorianCalendar();
                     break;
                 default:
                     return "";
             }
             //  to set format at all times due to solve problems occur when use weekday name with ar-sa as all day will be Saturday 
-            hijriFormat.ShortDatePattern = "dd/MM/yyyy";
+            dateTimeFormat.ShortDatePattern = "dd/MM/yyyy";
 
-            DateTime modifiedDateTime = dateTime.Date;
             // The offset is added in Gregorian days before formatting, so it shifts the Hijri date
             // for the branch's local sighting. For example, -1 gives the previous day.
-            modifiedDateTime = modifiedDateTime.AddDays(hijriDateDifference);
-            return modifiedDateTime.ToString(format, hijriFormat);
+            return dateTime.Date.AddDays(hijriDateDifference).ToString(format, dateTimeFormat);
         }
 
         /// <summary>
@@ -78,8 +76,7 @@ namespace ElleRel.Helper
         /// <returns> converted Hijri date</returns>
         public static string ConvertDateToHijriMonth(DateTime dateTime, int hijriDateDifference = 0)
         {
-            string currentDate = ConvertDateCalendar(dateTime, "H", "ar-sa", "MMMM", hijriDateDifference);
-            return currentDate;
+            return ConvertDateCalendar(dateTime, "H", "ar-sa", "MMMM", hijriDateDifference);
         }
 
         /// <summary>
@@ -90,9 +87,8 @@ namespace ElleRel.Helper
         /// <returns> converted Hijri year</returns>
         public static short ConvertYearToHijri(DateTime dateTime, int hijriDateDifference = 0)
         {
-            string currentDate = ConvertDateCalendar(dateTime, "H", "ar-sa", "yyyy", hijriDateDifference);
             // Throws if the formatted year is not all ASCII digits.
-            return Convert.ToInt16(currentDate);
+            return Convert.ToInt16(ConvertDateCalendar(dateTime, "H", "ar-sa", "yyyy", hijriDateDifference));
         }
 
         /// <summary>
@@ -118,10 +114,9 @@ namespace ElleRel.Helper
                         int year = Convert.ToInt32(hijridate.Substring(0, 4));
                         int month = Convert.ToInt32(hijridate.Substring(index + 1, secondIndex - index - 1));
                         int day = Convert.ToInt32(hijridate.Substring(secondIndex + 1));
-                        HijriCalendar hijriCalendar = new HijriCalendar();
                         // The parts are read as a date in the Hijri calendar that ConvertDateToHijri
                         // writes, and then written in Gregorian as yyyy-MM-dd.
-                        return ConvertDateCalendar(new DateTime(year, month, day, hijriCalendar), "G", "en-us", "yyyy-MM-dd", 0);
+                        return ConvertDateCalendar(new DateTime(year, month, day, new HijriCalendar()), "G", "en-us", "yyyy-MM-dd", 0);
                     }
                     catch (Exception)
                     {
