@@ -95,36 +95,35 @@ namespace ElleRel.Helper
                 // Location is rewritten after the logon is applied. For example, year "2023" and
                 // month "05" turn Results into dbo.Results202305. ResultNet needs only the year.
                 if (table.Location.StartsWith("ResultNet") && !string.IsNullOrEmpty(year))
-                    table.Location = ("dbo.ResultNet" + year);
+                    table.Location = "dbo.ResultNet" + year;
                 // Checking "Results" after "ResultNet" cannot match the same table, because
                 // "ResultNet" does not start with "Results".
                 if (table.Location.StartsWith("Results") && !string.IsNullOrEmpty(year) && !string.IsNullOrEmpty(month))
-                    table.Location = ("dbo.Results" + year + month);
+                    table.Location = "dbo.Results" + year + month;
                 if (table.Location.StartsWith("TimeAttend") && !string.IsNullOrEmpty(year) && !string.IsNullOrEmpty(month))
-                    table.Location = ("dbo.TimeAttend" + year + month);
+                    table.Location = "dbo.TimeAttend" + year + month;
             }
 
-            foreach (FormulaFieldDefinition formulaField1 in cryRpt.DataDefinition.FormulaFields)
+            foreach (FormulaFieldDefinition formulaFieldDefinition in cryRpt.DataDefinition.FormulaFields)
             {
-                string name = formulaField1.Name;
                 bool isValueOverride;
                 // A formula is overwritten only when the model carries a non-empty value for its
                 // name. Otherwise the text from the report design is kept.
-                string val = GetFormulaField(formulaField, name, formulaField1.Text, out isValueOverride);
+                string val = GetFormulaField(formulaField, formulaFieldDefinition.Name, formulaFieldDefinition.Text, out isValueOverride);
                 if (isValueOverride)
                 {
-                    formulaField1.Text = val;
+                    formulaFieldDefinition.Text = val;
                 }
             }
 
             // get sub report tables
-            Subreports subReport = cryRpt.Subreports;
+            Subreports subReports = cryRpt.Subreports;
             // Subreports do not inherit the main report's table logons, so each of their tables is
             // given the same connection and year/month retargeting.
-            for (int i = 0; i < subReport.Count; i++)
+            for (int i = 0; i < subReports.Count; i++)
             {
                 TableLogOnInfo subReportLogon = new TableLogOnInfo();
-                foreach (Table subTable in subReport[i].Database.Tables)
+                foreach (Table subTable in subReports[i].Database.Tables)
                 {
                     if (subReportLogon.TableName.StartsWith("ResultNet") && !string.IsNullOrEmpty(year))
                         subReportLogon.TableName = "ResultNet" + year;
@@ -139,11 +138,11 @@ namespace ElleRel.Helper
                     subTable.ApplyLogOnInfo(subReportLogon);
 
                     if (subTable.Location.StartsWith("ResultNet") && !string.IsNullOrEmpty(year))
-                        subTable.Location = ("dbo.ResultNet" + year);
+                        subTable.Location = "dbo.ResultNet" + year;
                     if (subTable.Location.StartsWith("Results") && !string.IsNullOrEmpty(year) && !string.IsNullOrEmpty(month))
-                        subTable.Location = ("dbo.Results" + year + month);
+                        subTable.Location = "dbo.Results" + year + month;
                     if (subTable.Location.StartsWith("TimeAttend") && !string.IsNullOrEmpty(year) && !string.IsNullOrEmpty(month))
-                        subTable.Location = ("dbo.TimeAttend" + year + month);
+                        subTable.Location = "dbo.TimeAttend" + year + month;
                 }
             }
 
